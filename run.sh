@@ -9,9 +9,10 @@ python3 stubs/portal.py "$port" 2>portal.log &
 portal=$!
 trap 'kill $portal' EXIT
 until python3 -c "import socket; socket.create_connection(('127.0.0.1', $port))" 2>/dev/null; do sleep 0.2; done
-export MONO_BROWSER_ENGINE=webkit MONO_WINFORMS_XIM_STYLE=disabled http_proxy=http://127.0.0.1:$port
+# The program reads password.txt and .imp files in the system's code page, as on a Chinese Windows.
+export LANG=zh_CN.GB2312 MONO_BROWSER_ENGINE=webkit MONO_WINFORMS_XIM_STYLE=disabled http_proxy=http://127.0.0.1:$port
 if [ "$1" = test ]; then
-    mono "${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" tests/bin/Debug/net48/tests.dll -parallel none
+    mono --debug "${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" tests/bin/Debug/net48/tests.dll -parallel none "${@:2}"
 else
     cd bin/Debug/net48
     mono edi.exe

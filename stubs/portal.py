@@ -46,7 +46,7 @@ def entry_page(user):
     berth = ''.join(f'<option value="{v}">{t}</option>' for v, t in BERTHS)
     head = ''.join(f'<th>{t}</th>' for t in SUBBILL)
     row = '<tr><td><img src="del.gif" alt="删除"></td>' + '<td><input type="text"></td>' * len(SUBBILL) + '</tr>\n'
-    return page('装箱单预录', f'<p>用户: {html.escape(user)}</p>\n<form method="post" action="/dataportal/save.do">\n'
+    return page('装箱单预录', f'<p id="user">用户: {html.escape(user)}</p>\n<form method="post" action="/dataportal/save.do">\n'
                 + fields(MAIN) + f'<label>进箱码头 <select id="berth" name="berth">{berth}</select></label>\n'
                 + fields(BILL) + fields(SPECIAL) + '<label><input type="checkbox" id="tempId" name="tempId"> 摄氏度</label>\n'
                 + f'<img src="add.gif" alt="增加">\n<table id="subbills">\n<tr><th></th>{head}</tr>\n' + row * 3

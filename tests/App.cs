@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text;
 using System.Windows.Forms;
 using DemoCalculatorTest;
 using Xunit;
@@ -22,7 +23,7 @@ public class App : IDisposable
         Folder = Path.Combine(Path.GetTempPath(), "edi-test-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(Folder);
         for (int i = 0; i + 1 < files.Length; i += 2)
-            File.WriteAllText(Path.Combine(Folder, files[i]), files[i + 1]);
+            File.WriteAllText(Path.Combine(Folder, files[i]), files[i + 1], files[i].EndsWith(".xml") ? Encoding.UTF8 : Encoding.Default);
         Environment.CurrentDirectory = Folder;
         Form = new frm_main();
         Form.Show();

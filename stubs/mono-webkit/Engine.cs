@@ -67,7 +67,15 @@ namespace Mono.WebKit
         public bool Forward() => throw NI;
         public void Home() => throw NI;
         public void Reload() => throw NI;
-        public void Reload(ReloadOption option) { } // Mono's repaint of the control when its form is enabled or disabled: the page stays
+        // Mono's WebBrowser calls this to repaint, whenever its form is enabled or disabled (as around a message box),
+        // and waits for the load events again. The page stays as it is, with what was entered.
+        public void Reload(ReloadOption option)
+        {
+            if (document == null)
+                return;
+            LoadStarted?.Invoke(this, new LoadStartedEventArgs(document.Url, ""));
+            Loaded();
+        }
         public void Stop() { }
         public void Go(int index) => throw NI;
         public void Go(int index, bool relative) => throw NI;
@@ -111,8 +119,13 @@ namespace Mono.WebKit
             HtmlDocument parsed = new HtmlDocument();
             parsed.LoadHtml(html);
             document = new Document(this, uri.AbsoluteUri, parsed);
-            LoadCommited?.Invoke(this, new LoadCommitedEventArgs(uri.AbsoluteUri));
-            LoadFinished?.Invoke(this, new LoadFinishedEventArgs(uri.AbsoluteUri));
+            Loaded();
+        }
+
+        private void Loaded()
+        {
+            LoadCommited?.Invoke(this, new LoadCommitedEventArgs(document.Url));
+            LoadFinished?.Invoke(this, new LoadFinishedEventArgs(document.Url));
         }
 
         private static string Read(HttpWebResponse response, ref Uri uri)
