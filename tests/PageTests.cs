@@ -127,4 +127,33 @@ public class PageTests
         using (App app = new App())
             Assert.Equal("user=%D5%C5&note=中文", app.Form.SendDataByPost("http://edi.easipass.com/dataportal/echo.do", "user=%D5%C5&note=中文"));
     }
+
+    [Fact]
+    public void ReceiptIsPrintedWithTheUnregisteredNotice()
+    {
+        string pdfs = Path.Combine(System.Environment.GetEnvironmentVariable("HOME"), "PDF");
+        Directory.CreateDirectory(pdfs);
+        int before = Directory.GetFiles(pdfs, "*.pdf").Length;
+        using (App app = new App())
+        {
+            Assert.Equal(new[] { NotOnEntryPage }, app.Click("btn_prn"));
+            app.Click("btn_input");
+            app.Page.GetElementById("vslname").SetAttribute("value", "中远之星");
+            Assert.Empty(app.Click("btn_prn"));
+        }
+        for (int i = 0; i < 300 && (Directory.GetFiles(pdfs, "*.pdf").Length == before || Run("lpstat", "-o PDF") != ""); i++)
+            System.Threading.Thread.Sleep(100);
+        string pdf = Directory.GetFiles(pdfs, "*.pdf").OrderBy(File.GetLastWriteTime).Last();
+        string text = Run("pdftotext", "-enc UTF-8 \"" + pdf + "\" -");
+        Assert.StartsWith("【啸龙软件】", text); // the vendor's notice before the receipt, unregistered
+        Assert.Contains("船名：中远之星", text);
+    }
+
+    static string Run(string command, string args)
+    {
+        var p = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(command, args) { UseShellExecute = false, RedirectStandardOutput = true, StandardOutputEncoding = Encoding.UTF8 });
+        string output = p.StandardOutput.ReadToEnd();
+        p.WaitForExit();
+        return output;
+    }
 }
