@@ -71,12 +71,24 @@ public class StartTests
     }
 
     [Fact]
-    public void PurchaseManualAndClose()
+    public void PurchaseInformation()
+    {
+        using (App app = new App())
+            Assert.Contains("购买方式", app.Click("btn_purchase").Single());
+    }
+
+    [Fact]
+    public void Manual()
+    {
+        using (App app = new App())
+            Assert.Contains("password.txt", app.Click("btn_manual").Single());
+    }
+
+    [Fact]
+    public void CloseButtonClosesTheWindow()
     {
         using (App app = new App())
         {
-            Assert.Contains("购买方式", app.Click("btn_purchase").Single());
-            Assert.Contains("password.txt", app.Click("btn_manual").Single());
             app.Click("button1");
             Assert.True(app.Form.IsDisposed);
         }

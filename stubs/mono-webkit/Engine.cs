@@ -23,12 +23,6 @@ namespace Mono.WebKit
         private readonly CookieContainer cookies = new CookieContainer();
         private Document document;
 
-        static WebBrowser()
-        {
-            HtmlNode.ElementsFlags.Remove("form"); // the form's fields are its children
-            HtmlNode.ElementsFlags.Remove("option");
-        }
-
         public bool Load(IntPtr handle, int width, int height) => true;
         public void Shutdown() { }
         public void FocusIn(FocusOption focus) { }
