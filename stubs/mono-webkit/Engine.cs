@@ -54,9 +54,9 @@ namespace Mono.WebKit
         public event NavigationRequestedEventHandler NavigationRequested;
 
         // INavigation
-        public bool CanGoBack => false;
-        public bool CanGoForward => false;
-        public int HistoryCount => 0;
+        public bool CanGoBack => throw NI;
+        public bool CanGoForward => throw NI;
+        public int HistoryCount => throw NI;
         public bool Back() => throw NI;
         public bool Forward() => throw NI;
         public void Home() => throw NI;
@@ -70,7 +70,7 @@ namespace Mono.WebKit
             LoadStarted?.Invoke(this, new LoadStartedEventArgs(document.Url, ""));
             Loaded();
         }
-        public void Stop() { }
+        public void Stop() => throw NI;
         public void Go(int index) => throw NI;
         public void Go(int index, bool relative) => throw NI;
         public void Go(string url) => Open(url, "GET", null);
@@ -82,10 +82,7 @@ namespace Mono.WebKit
             Uri uri;
             if (!Uri.TryCreate(url, UriKind.Absolute, out uri))
                 return; // the designer's empty Url
-            LoadStartedEventArgs started = new LoadStartedEventArgs(uri.AbsoluteUri, "");
-            LoadStarted?.Invoke(this, started);
-            if (started.Cancel)
-                return;
+            LoadStarted?.Invoke(this, new LoadStartedEventArgs(uri.AbsoluteUri, ""));
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(uri);
             request.CookieContainer = cookies;
             request.Method = method;
