@@ -206,34 +206,18 @@ namespace Mono.WebKit
         public IElementCollection GetElementsByTagName(string tag) => new Elements(node.Descendants(tag.ToLowerInvariant()), doc);
         public void ScrollIntoView(bool alignWithTop) => throw NI;
 
-        // A click on a submit button sends its form, as a browser does without script.
+        // A click on a submit button sends the named inputs of its form, as a browser does without script.
         internal void ClickElement()
         {
-            string type = GetAttribute("type").ToLowerInvariant();
-            bool submit = node.Name == "input" ? type == "submit" || type == "image" : node.Name == "button" && (type == "" || type == "submit");
             HtmlNode form = node.Ancestors("form").FirstOrDefault();
-            if (!submit || form == null)
+            if (GetAttribute("type").ToLowerInvariant() != "submit" || form == null)
                 return;
             List<string> fields = new List<string>();
-            foreach (HtmlNode f in form.Descendants())
+            foreach (HtmlNode f in form.Descendants("input"))
             {
                 string name = f.GetAttributeValue("name", "");
-                string ftype = f.GetAttributeValue("type", "").ToLowerInvariant();
-                if (name == "" || f.Attributes["disabled"] != null || !(f.Name == "input" || f.Name == "select" || f.Name == "textarea"))
-                    continue;
-                if ((ftype == "checkbox" || ftype == "radio") && f.Attributes["checked"] == null)
-                    continue;
-                if ((ftype == "submit" || ftype == "image" || ftype == "button" || ftype == "reset") && f != node)
-                    continue;
-                string value = f.GetAttributeValue("value", "");
-                if (f.Name == "textarea")
-                    value = HtmlEntity.DeEntitize(f.InnerText);
-                else if (f.Name == "select" && f.Attributes["value"] == null)
-                {
-                    HtmlNode option = f.Descendants("option").FirstOrDefault(o => o.Attributes["selected"] != null) ?? f.Descendants("option").FirstOrDefault();
-                    value = option == null ? "" : option.GetAttributeValue("value", option.InnerText);
-                }
-                fields.Add(Uri.EscapeDataString(name) + "=" + Uri.EscapeDataString(value));
+                if (name != "" && (f.GetAttributeValue("type", "").ToLowerInvariant() != "submit" || f == node))
+                    fields.Add(Uri.EscapeDataString(name) + "=" + Uri.EscapeDataString(f.GetAttributeValue("value", "")));
             }
             string data = string.Join("&", fields);
             string action = new Uri(new Uri(doc.Url), form.GetAttributeValue("action", "")).AbsoluteUri;
