@@ -521,6 +521,7 @@ namespace DemoCalculatorTest
             e.HasMorePages=false;   //只能打印一页  
 
             e.Graphics.DrawString(ls_mmsg, temfont1, Brushes.Black, len1, top1, new StringFormat());
+            temfont1.Dispose();
         }
 
         private void frm_main_Load(object sender, EventArgs e)
@@ -955,20 +956,25 @@ namespace DemoCalculatorTest
             ls_ln = 0;
 
             sr = new System.IO.StreamReader(impfile, System.Text.Encoding.Default);
-
-            impline = sr.ReadLine();
-            SetMainInfo(impline);
-            impline = sr.ReadLine();
-            SetFbillInfo(impline);
-
-            impline = sr.ReadLine();
-            while (impline != null)
+            try
             {
-                ls_ln++;
-                SetSbillInfo(impline, ls_ln);
                 impline = sr.ReadLine();
+                SetMainInfo(impline);
+                impline = sr.ReadLine();
+                SetFbillInfo(impline);
+
+                impline = sr.ReadLine();
+                while (impline != null)
+                {
+                    ls_ln++;
+                    SetSbillInfo(impline, ls_ln);
+                    impline = sr.ReadLine();
+                }
             }
-            sr.Close();
+            finally
+            {
+                sr.Close();
+            }
 
         }
 
@@ -1148,7 +1154,7 @@ namespace DemoCalculatorTest
 
             ll_pos = ls.IndexOf(":", 0);
             ll_len = ls.Length;
-            if (ll_len > ll_pos)
+            if (ll_pos >= 0)
             {
                 ll_len = ll_len - ll_pos - 1;
                 li_share = ls.Substring(0, ll_pos);
@@ -1158,7 +1164,7 @@ namespace DemoCalculatorTest
             else
             {
                 ll_len = ll_len - ll_pos - 1;
-                li_share = ls.Substring(0, ll_pos);
+                li_share = ls.Substring(0, ll_len);
                 ls_port = "";
             }
 
@@ -1324,8 +1330,8 @@ namespace DemoCalculatorTest
                             //件数
                             eo = webBrowser.Document.GetElementsByTagName("TD")[++j];
                             eo.GetElementsByTagName("INPUT")[0].SetAttribute("value", li_pack);
-                            eo.InvokeMember("blur");
-                            eo.InvokeMember("focus");
+                            eo.GetElementsByTagName("INPUT")[0].InvokeMember("blur");
+                            eo.GetElementsByTagName("INPUT")[0].InvokeMember("focus");
                             j++;
 
                             //包装 BX CT
@@ -1612,6 +1618,11 @@ namespace DemoCalculatorTest
             msg = "";
             expfile = ls_expdrv ;
             HtmlElement v = webBrowser.Document.GetElementById("ctno");
+            if (v == null)
+            {
+                MessageBox.Show("用户未进入EDI预录界面或预录信息不全.", "提示");
+                return;
+            }
             sn = v.GetAttribute("value"); 
             msg = ediexpinfo();
 

@@ -103,6 +103,11 @@ public class PageTests
     {
         string[] before, rows;
         byte[] exp;
+        using (App app = new App("password.txt", "张三\r\nsecret\r\n"))
+        {
+            app.Click("button3");
+            Assert.Equal(new[] { NotOnEntryPage }, app.Click("btnDatExp"));
+        }
         using (App app = AtEntryPage(Imp))
         {
             app.Click("btnDatImp");
