@@ -980,9 +980,9 @@ namespace DemoCalculatorTest
 
         public void SetFbillInfo(string ls) 
         {
-            int ll_pos=0, ll_len=0, ll_icn=0;
+            int ll_pos=0, ll_len=0;
           
-            string li_blno = "", li_pack="",li_weight="",li_meas="",li_pccode="",li_mark="",li_ctdes="",li_dlver="",dlver2="";
+            string li_blno = "", li_pack="",li_weight="",li_meas="",li_pccode="",li_mark="",li_ctdes="",li_dlver="";
                 
 
             ll_pos = ls.IndexOf(",", 0);
@@ -995,7 +995,7 @@ namespace DemoCalculatorTest
             ll_pos = ls.IndexOf(",", 0);
             ll_len = ls.Length;
             ll_len = ll_len - ll_pos - 1;
-            dlver2 = ls.Substring(0, ll_pos);
+            li_dlver = ls.Substring(0, ll_pos);
             ll_pos = ll_pos + 1;
             ls = ls.Substring(ll_pos, ll_len);
 
@@ -1069,14 +1069,14 @@ namespace DemoCalculatorTest
 
             //交货港
             eo = webBrowser.Document.GetElementById("dlver_Place");
-            eo.SetAttribute("value", dlver2);
+            eo.SetAttribute("value", li_dlver);
 
             eo = webBrowser.Document.GetElementById("dlver_Place_code");
-            fe = (dlver2.Length < 3);
+            fe = (li_dlver.Length < 3);
             if (!fe)
-                eo.SetAttribute("value", dlver2.Substring(0, 3));
+                eo.SetAttribute("value", li_dlver.Substring(0, 3));
             else
-                eo.SetAttribute("value", dlver2);
+                eo.SetAttribute("value", li_dlver);
          
             return;
          
@@ -1084,9 +1084,9 @@ namespace DemoCalculatorTest
         }
         public void SetMainInfo(string ls) 
         {
-            int ll_pos=0, ll_len=0, ll_icn=0;
+            int ll_pos=0, ll_len=0;
           
-            string li_vname, li_voyage, li_ctno,li_seal,li_ctsize,li_tilg,li_share,li_ctoper ,li_port="";
+            string li_vname, li_voyage, li_ctno,li_seal,li_ctsize,li_shag,li_tare,li_ctoper;
            
 
             ll_pos = ls.IndexOf(":", 0);
@@ -1127,7 +1127,7 @@ namespace DemoCalculatorTest
             ll_pos = ls.IndexOf(":", 0);
             ll_len = ls.Length;
             ll_len = ll_len - ll_pos - 1;
-            li_tilg= ls.Substring(0, ll_pos);
+            li_shag= ls.Substring(0, ll_pos);
             ll_pos = ll_pos + 1;
             ls = ls.Substring(ll_pos, ll_len);
 
@@ -1157,14 +1157,14 @@ namespace DemoCalculatorTest
             if (ll_pos >= 0)
             {
                 ll_len = ll_len - ll_pos - 1;
-                li_share = ls.Substring(0, ll_pos);
+                li_tare = ls.Substring(0, ll_pos);
                 ll_pos = ll_pos + 1;
                 ls_port = ls.Substring(ll_pos, ll_len);
             }
             else
             {
                 ll_len = ll_len - ll_pos - 1;
-                li_share = ls.Substring(0, ll_len);
+                li_tare = ls.Substring(0, ll_len);
                 ls_port = "";
             }
 
@@ -1212,7 +1212,7 @@ namespace DemoCalculatorTest
             eo.SetAttribute("value", ls_callname);
 
             eo = webBrowser.Document.GetElementById("tare_weight");
-            eo.SetAttribute("value", li_share);
+            eo.SetAttribute("value", li_tare);
 
             eo = webBrowser.Document.GetElementById("berth");
             eo.SetAttribute("value", ls_port);
@@ -1223,11 +1223,9 @@ namespace DemoCalculatorTest
         }
         public void SetSbillInfo(string ls,int i) 
         {
-            int ll_pos=0, ll_len=0, ll_icn=0;
+            int ll_pos=0, ll_len=0;
           
             string li_blno = "", li_pack="",li_weight="",li_meas="",li_pccode="",li_mark="",li_ctdes="",li_dlver="";
-
-            string pri_dlver = "";
                 
 
             ll_pos = ls.IndexOf(",", 0);
@@ -1240,7 +1238,7 @@ namespace DemoCalculatorTest
             ll_pos = ls.IndexOf(",", 0);
             ll_len = ls.Length;
             ll_len = ll_len - ll_pos - 1;
-            pri_dlver = ls.Substring(0, ll_pos);
+            li_dlver = ls.Substring(0, ll_pos);
             ll_pos = ll_pos + 1;
             ls = ls.Substring(ll_pos, ll_len);
 
@@ -1314,14 +1312,14 @@ namespace DemoCalculatorTest
 
                             //交货地代码
                             eo = webBrowser.Document.GetElementsByTagName("TD")[++j];
-                            if (pri_dlver.Length >= 3)
-                                eo.GetElementsByTagName("INPUT")[0].SetAttribute("value", pri_dlver.Substring(0,3));
+                            if (li_dlver.Length >= 3)
+                                eo.GetElementsByTagName("INPUT")[0].SetAttribute("value", li_dlver.Substring(0,3));
                             else
-                                eo.GetElementsByTagName("INPUT")[0].SetAttribute("value", pri_dlver);
+                                eo.GetElementsByTagName("INPUT")[0].SetAttribute("value", li_dlver);
 
                             //交货地
                             eo = webBrowser.Document.GetElementsByTagName("TD")[++j];
-                            eo.GetElementsByTagName("INPUT")[0].SetAttribute("value", pri_dlver);
+                            eo.GetElementsByTagName("INPUT")[0].SetAttribute("value", li_dlver);
 
 
                             eo = webBrowser.Document.GetElementsByTagName("TD")[++j];
