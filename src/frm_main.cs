@@ -600,7 +600,6 @@ namespace DemoCalculatorTest
             string ls_calport;
             string ls_ctnsize;
             string ls_ctnoperCode;
-            string ls_ctnoper;
             string ls_cargdes;
             string ls_measure;
             string ls_weight;
@@ -765,20 +764,20 @@ namespace DemoCalculatorTest
             msg = msg + ls_blnm ;
 
             //特殊信息
-            string li_temp,mark_y;
+            string li_temp,ls_tempset;
  
             
             li_temp="";
-            mark_y="";
+            ls_tempset="";
             HtmlElement tue ;
             tue= webBrowser.Document.GetElementById("tempSet");
-            mark_y = tue.GetAttribute("value");
-            li_temp = "\r\n\r\n冷藏温度："+mark_y;
-            if (mark_y.Length > 0)
+            ls_tempset = tue.GetAttribute("value");
+            li_temp = "\r\n\r\n冷藏温度："+ls_tempset;
+            if (ls_tempset.Length > 0)
             {
                 tue= webBrowser.Document.GetElementById("tempId");
-                mark_y = tue.OuterHtml;
-                if (mark_y.Contains("CHECKED"))
+                ls_tempset = tue.OuterHtml;
+                if (ls_tempset.Contains("CHECKED"))
                     li_temp += " 摄氏度"; 
                 else
                     li_temp += " 华氏度"; 
@@ -815,11 +814,11 @@ namespace DemoCalculatorTest
             string ls_totmeasure="\r\n总尺码："+tue.GetAttribute("value");
 
             tue= webBrowser.Document.GetElementById("tare_weight");
-            string ls_tareilg="\r\n皮重："+tue.GetAttribute("value");
+            string ls_tareweight="\r\n皮重："+tue.GetAttribute("value");
             tue= webBrowser.Document.GetElementById("gross_weight");
-            string ls_all="\r\n总重："+tue.GetAttribute("value");
+            string ls_grossweight="\r\n总重："+tue.GetAttribute("value");
 
-            msg = msg + ls_totpack + ls_totweight + ls_totmeasure + ls_tareilg + ls_all;
+            msg = msg + ls_totpack + ls_totweight + ls_totmeasure + ls_tareweight + ls_grossweight;
 
             msg = msg + "\r\n\r\n机器码：A\r\n预录点名称：" + lsr_loc + "/" + lsr_phone + 
             "\r\n预录时间："+System.DateTime.Now.ToLongDateString() +" "+System.DateTime.Now.ToLongTimeString()+
@@ -1419,7 +1418,7 @@ namespace DemoCalculatorTest
             string msg;
             msg = "";
             string ls_callcode, ls_callname, ls_vessel, ls_voyage, ls_ctno, ls_sealno, ls_ctnsize, ls_ctnoperCode, ls_tareWeight;
-            string ls_port, ls_finaldest, ls_mark, ls_cargodes, ls_measure, ls_weight, ls_packno, ls_dlverplace, ls_package, ls_blno;
+            string ls_port, ls_finaldest, ls_cargodes, ls_measure, ls_weight, ls_packno, ls_dlverplace, ls_package, ls_blno;
             int j;
             
             HtmlElement eo;
